@@ -1,0 +1,92 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Works like Mission, adds banner handling, and starts the async load only once.
+/// </summary>
+public class Mission2 : MonoBehaviour
+{
+	public Animator Canopy;
+	
+	private bool chk;
+	
+	private AsyncOperation asyncvar;
+	
+	public Transform bar;
+	
+	public AudioClip ButtonClick;
+	
+	public AudioClip CanopyDownSound;
+	
+	private bool chk1;
+	
+	// Use this for initialization
+	private void Awake ()
+	{
+		// The banner is hidden during Awake and shown again in Start unless ads were removed.
+		if (PlayerPrefs.GetInt("remove_ads") == 0){
+			AdsManager.SharedObject().HideBanner();
+			print(AdsManager.SharedObject().showBannerAtTop);
+			print(AdsManager.SharedObject().showBannerAtTop);
+		}
+		this.chk1 = false;
+	}
+	
+	private void Start ()
+	{
+		if (PlayerPrefs.GetInt("remove_ads") == 0){
+			AdsManager.SharedObject().ShowBanner();
+		}
+	}
+	
+	// Update is called once per frame
+	private void Update ()
+	{
+		if (this.asyncvar != null)
+		{
+			// Bar width is twice the load progress; progress 0.25 gives an x scale of 0.5.
+			double x = (double)this.asyncvar.progress * 2f;
+			this.bar.localScale = new Vector3((float)x, this.bar.localScale.y, this.bar.localScale.z);
+		}
+	}
+	
+	public void LoadLevel (string name)
+	{
+		AudioSource.PlayClipAtPoint(this.ButtonClick, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
+		Application.LoadLevel("mission2");
+		PlayerPrefs.SetString("level", name);
+	}
+	
+	public void Load ()
+	{
+		// chk1 prevents a second LoadLevelAsync if Load is invoked again.
+		if (!this.chk1)
+		{
+			this.asyncvar = Application.LoadLevelAsync(PlayerPrefs.GetString("level", string.Empty));
+			this.Lod();
+			this.chk1 = true;
+		}
+	}
+	
+	public void canopyDown ()
+	{
+		if (!this.chk)
+		{
+			AudioSource.PlayClipAtPoint(this.ButtonClick, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
+			AudioSource.PlayClipAtPoint(this.CanopyDownSound, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
+			if (this.Canopy)
+			{
+				this.Canopy.SetInteger("CockpitDown", 1);
+			}
+			// The 5-second delay gives the canopy animation time before the scene load starts.
+			this.Invoke("Load", 5f);
+			this.chk = true;
+		}
+	}
+	
+	private IEnumerator Lod ()
+	{
+		yield return this.asyncvar;
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+
+/// <summary>
+/// Swipe detector driven by TouchHandler events. It logs "right" or "left" once a continuous drag
+/// has built up more than 30 units in that direction.
+/// </summary>
+public class MultiRole : MonoBehaviour
+{
+	
+	private Vector4 Previous;
+	
+	private Vector4 Current;
+	
+	private Vector4 Mag;
+	
+	// Use this for initialization
+	private void Start ()
+	{
+		TouchHandler.stimulateMouseTouches = true;
+		TouchHandler.SharedHandler().onTouchesBegin += new TouchHandler.TTouches(this.Begin4);
+		TouchHandler.SharedHandler().onTouchesEnded += new TouchHandler.TTouches(this.Ended4);
+		TouchHandler.SharedHandler().onTouchesCancelled += new TouchHandler.TTouches(this.Cancelled4);
+		TouchHandler.SharedHandler().onTouchesMoved += new TouchHandler.TTouches(this.Moved4);
+		TouchHandler.SharedHandler().onTouchesStationary += new TouchHandler.TTouches(this.Stationary4);
+	}
+	
+	// Update is called once per frame
+	private void Update ()
+	{
+	}
+	
+	private void Begin4 (int fid, Vector2 pos)
+	{
+		// Mag resets on begin, end, cancel and stationary, so only an uninterrupted drag adds up.
+		this.Mag = Vector2.zero;
+	}
+	
+	private void Ended4 (int fid, Vector2 pos)
+	{
+		this.Mag = Vector2.zero;
+	}
+	
+	private void Cancelled4 (int fid, Vector2 pos)
+	{
+		this.Mag = Vector2.zero;
+	}
+	
+	private void Moved4 (int fid, Vector2 pos)
+	{
+		if (Input.GetButton("Fire1"))
+		{
+			this.Current = pos;
+			// The test uses Mag from before this move, so it fires one event late. With moves of
+			// +20, +15 and +5, Mag reaches 35 on the second and "right" prints on the third.
+			if (this.Current.x > this.Previous.x && this.Mag.x > 30f)
+			{
+				print("right");
+			}
+			if (this.Current.x < this.Previous.x && this.Mag.x < -30f)
+			{
+				print("left");
+			}
+			// Vector2 positions widen to Vector4 with z and w set to zero.
+			this.Mag = this.Mag + (this.Current - this.Previous);
+			this.Previous = this.Current;
+		}
+	}
+	
+	private void Stationary4 (int fid, Vector2 pos)
+	{
+		this.Mag = Vector2.zero;
+	}
+	
+	private void OnDestroy ()
+	{
+		// Handlers are removed so the shared TouchHandler stops calling this component after it is
+		// destroyed.
+		TouchHandler.SharedHandler().onTouchesBegin -= new TouchHandler.TTouches(this.Begin4);
+		TouchHandler.SharedHandler().onTouchesEnded -= new TouchHandler.TTouches(this.Ended4);
+		TouchHandler.SharedHandler().onTouchesCancelled -= new TouchHandler.TTouches(this.Cancelled4);
+		TouchHandler.SharedHandler().onTouchesMoved -= new TouchHandler.TTouches(this.Moved4);
+		TouchHandler.SharedHandler().onTouchesStationary -= new TouchHandler.TTouches(this.Stationary4);
+	}
+	
+}

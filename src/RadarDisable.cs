@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// While this object is active, the player's RadarSystem is disabled. It is re-enabled when this
+/// object is deactivated.
+/// </summary>
+public class RadarDisable : MonoBehaviour
+{
+	private RadarSystem rd;
+	
+	// Use this for initialization
+	private void Start ()
+	{
+		if (GameObject.FindGameObjectWithTag("Player") != null)
+		{
+			this.rd = GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>();
+		}
+	}
+	
+	private void OnEnable ()
+	{
+		if (GameObject.FindGameObjectWithTag("Player") != null)
+		{
+			this.rd = GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>();
+			this.rd.enabled = false;
+		}
+	}
+	
+	private void OnDisable ()
+	{
+		// rd stays null if no Player was found, so there is nothing to restore.
+		if (this.rd != null)
+		{
+			this.rd.enabled = true;
+		}
+	}
+	
+	// Update is called once per frame
+	private void Update ()
+	{
+	}
+}
