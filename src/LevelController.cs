@@ -41,6 +41,12 @@ public class LevelController : MonoBehaviour {
 			mapUpperLayer.SetActive(false);
 		}
 	}
+	public void MissionBtnClicked(string name)
+	{
+		LevelToBeLoaded = name;
+		MissionPanel.SetActive(true);
+		mapUpperLayer.SetActive(true);
+	}
 	public void PlayBtnClicked()
 	{
 		ClickSound();

@@ -33,6 +33,7 @@ public class MultiRole : MonoBehaviour
 	{
 		// Mag resets on begin, end, cancel and stationary, so only an uninterrupted drag adds up.
 		this.Mag = Vector2.zero;
+		this.Previous = pos;
 	}
 	
 	private void Ended4 (int fid, Vector2 pos)
@@ -50,8 +51,10 @@ public class MultiRole : MonoBehaviour
 		if (Input.GetButton("Fire1"))
 		{
 			this.Current = pos;
-			// The test uses Mag from before this move, so it fires one event late. With moves of
-			// +20, +15 and +5, Mag reaches 35 on the second and "right" prints on the third.
+			// The move counts before the test: with moves of +20 and +15, Mag reaches 35 and
+			// "right" prints on the second.
+			// Vector2 positions widen to Vector4 with z and w set to zero.
+			this.Mag = this.Mag + (this.Current - this.Previous);
 			if (this.Current.x > this.Previous.x && this.Mag.x > 30f)
 			{
 				print("right");
@@ -60,8 +63,6 @@ public class MultiRole : MonoBehaviour
 			{
 				print("left");
 			}
-			// Vector2 positions widen to Vector4 with z and w set to zero.
-			this.Mag = this.Mag + (this.Current - this.Previous);
 			this.Previous = this.Current;
 		}
 	}
