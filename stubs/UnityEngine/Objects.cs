@@ -93,10 +93,12 @@ namespace UnityEngine
 				// A RectTransform takes the place of the plain Transform, as in the engine.
 				if (transform != null)
 				{
-					t.parent = transform.parent;
-					foreach (Transform child in transform.children.ToArray())
-						child.parent = t;
-					transform.parent = null;
+					t.up = transform.up;
+					if (t.up != null)
+						t.up.children[t.up.children.IndexOf(transform)] = t;
+					foreach (Transform child in transform.children)
+						child.up = t;
+					t.children.AddRange(transform.children);
 					components.Remove(transform);
 				}
 				transform = t;
@@ -177,7 +179,7 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		Transform up;
+		internal Transform up;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 position, localPosition, localEulerAngles;
 		public Vector3 localScale = new Vector3(1, 1, 1);
