@@ -24,9 +24,9 @@ namespace UnityEngine
 			{
 				foreach (Transform child in g.transform.children.ToArray())
 					Destroy(child.gameObject);
-				g.transform.parent = null;
 				foreach (Component c in g.components.ToArray())
 					Destroy(c);
+				g.transform.parent = null;
 				GameObject.all.Remove(g);
 			}
 			MonoBehaviour m = o as MonoBehaviour;
