@@ -287,7 +287,7 @@ public class JetMenuController : MonoBehaviour {
 	private void LoadTheLevel()
 	{
 		asyncvar = Application.LoadLevelAsync(LoadThisLevel);
-		Lod();
+		StartCoroutine(Lod());
 	}
 	private IEnumerator Lod()
 	{

@@ -155,7 +155,7 @@ public class JetStoreController : MonoBehaviour
 		else 
 		{
 			BuyButtonNormalGO.SetActive(false);
-			EquippedJets.SetActive(true);
+			CheckBuyPurchaseSelectBtn();
 		}
 		
 		
@@ -549,7 +549,7 @@ public class JetStoreController : MonoBehaviour
 	private void LoadTheLevel()
 	{
 		asyncvar = Application.LoadLevelAsync(NextScene);
-		Lod();
+		StartCoroutine(Lod());
 	}
 	private IEnumerator Lod()
 	{

@@ -67,7 +67,7 @@ public class LevelController : MonoBehaviour {
 	public void LoadThisLevel(string name)
 	{
 		asyncvar = Application.LoadLevelAsync(name);
-		Load();
+		StartCoroutine(Load());
 	}
 	private IEnumerator Load()
 	{

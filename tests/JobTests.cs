@@ -121,6 +121,10 @@ public class JobTests : GameTest
 			Shown(s, tab.Item1 == "JetsSelected", "EquippedJets");
 			Shown(s, false, "SelectBtn");
 		}
+		// A bought jet that is not the selected one keeps its Select button across tabs.
+		Run(s, "UpwardSelectionBtn", "MissilesSelected", "JetsSelected");
+		Shown(s, true, "SelectBtn");
+		Shown(s, false, "EquippedJets");
 	}
 
 	[Fact]

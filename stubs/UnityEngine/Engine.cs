@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (4.x API): the host's frame, time, input, saved values and the
 // application's requests, which it records for the host to show.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -13,6 +14,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 		internal static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
+		internal static readonly List<Tuple<MonoBehaviour, IEnumerator>> routines = new List<Tuple<MonoBehaviour, IEnumerator>>();
 
 		public static void Frame ()
 		{
@@ -34,6 +36,12 @@ namespace UnityEngine
 				if (due.Item1)
 					due.Item1.Call(due.Item2);
 			}
+			// A coroutine goes on a step a frame, or once the load that it waits for is done.
+			foreach (var routine in routines.ToArray())
+			{
+				if (!routine.Item1 || !(routine.Item2.Current is AsyncOperation load && load.progress < 1) && !routine.Item2.MoveNext())
+					routines.Remove(routine);
+			}
 			foreach (AsyncOperation load in Application.loads)
 				load.progress = Math.Min(1f, load.progress + 0.25f);
 			Input.keysDown.Clear();
@@ -48,6 +56,7 @@ namespace UnityEngine
 			while (GameObject.all.Count > 0)
 				Object.Destroy(GameObject.all[0]);
 			invokes.Clear();
+			routines.Clear();
 			Time.time = 0;
 			Application.loads.Clear();
 			Application.urls.Clear();

@@ -156,6 +156,13 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) => Engine.invokes.Add(Tuple.Create(this, methodName, Time.time + time));
 
+		// The routine runs to its first yield now; the engine's frame takes it on.
+		public void StartCoroutine (IEnumerator routine)
+		{
+			if (routine.MoveNext())
+				Engine.routines.Add(Tuple.Create(this, routine));
+		}
+
 		// The engine calls a script's magic methods by name, private ones too.
 		internal void Call (string method)
 		{
