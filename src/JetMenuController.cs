@@ -287,9 +287,9 @@ public class JetMenuController : MonoBehaviour {
 	private void LoadTheLevel()
 	{
 		asyncvar = Application.LoadLevelAsync(LoadThisLevel);
-		StartCoroutine(Lod());
+		StartCoroutine(WaitForLoad());
 	}
-	private IEnumerator Lod()
+	private IEnumerator WaitForLoad()
 	{
 		yield return asyncvar;
 	}

@@ -549,9 +549,9 @@ public class JetStoreController : MonoBehaviour
 	private void LoadTheLevel()
 	{
 		asyncvar = Application.LoadLevelAsync(NextScene);
-		StartCoroutine(Lod());
+		StartCoroutine(WaitForLoad());
 	}
-	private IEnumerator Lod()
+	private IEnumerator WaitForLoad()
 	{
 		yield return asyncvar;
 	}

@@ -54,7 +54,7 @@ public class Mission : MonoBehaviour
 	{
 		// Falls back to an empty name if "level" was never set.
 		this.asyncvar = Application.LoadLevelAsync(PlayerPrefs.GetString("level", string.Empty));
-		this.Lod();
+		this.WaitForLoad();
 	}
 	
 	public void canopyDown ()
@@ -74,7 +74,7 @@ public class Mission : MonoBehaviour
 		}
 	}
 	
-	private IEnumerator Lod ()
+	private IEnumerator WaitForLoad ()
 	{
 		yield return this.asyncvar;
 	}

@@ -64,7 +64,7 @@ public class Mission2 : MonoBehaviour
 		if (!this.chk1)
 		{
 			this.asyncvar = Application.LoadLevelAsync(PlayerPrefs.GetString("level", string.Empty));
-			this.Lod();
+			this.WaitForLoad();
 			this.chk1 = true;
 		}
 	}
@@ -85,7 +85,7 @@ public class Mission2 : MonoBehaviour
 		}
 	}
 	
-	private IEnumerator Lod ()
+	private IEnumerator WaitForLoad ()
 	{
 		yield return this.asyncvar;
 	}
