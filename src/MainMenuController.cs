@@ -31,7 +31,7 @@ public class MainMenuController : MonoBehaviour
 	/// <summary>
 	/// Static, so the interstitial shows at most once per app run even when this scene reloads.
 	/// </summary>
-	private static bool adck;
+	private static bool interstitialShown;
 	
 	// Use this for initialization
 	private void Awake ()
@@ -97,10 +97,10 @@ public class MainMenuController : MonoBehaviour
 	
 	public void play ()
 	{
-		if (!MainMenuController.adck)
+		if (!MainMenuController.interstitialShown)
 		{
 			AdsManager.SharedObject().ShowAdmobInterstitial();
-			MainMenuController.adck = true;
+			MainMenuController.interstitialShown = true;
 		}
 		AudioSource.PlayClipAtPoint(this.click, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
 		Application.LoadLevel("store");

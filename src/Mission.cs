@@ -10,7 +10,7 @@ public class Mission : MonoBehaviour
 {
 	public Animator Canopy;
 	
-	private bool chk;
+	private bool canopyLowered;
 	
 	private AsyncOperation asyncvar;
 	
@@ -59,8 +59,8 @@ public class Mission : MonoBehaviour
 	
 	public void canopyDown ()
 	{
-		// chk lets the canopy sequence start only once per scene.
-		if (!this.chk)
+		// canopyLowered lets the canopy sequence start only once per scene.
+		if (!this.canopyLowered)
 		{
 			AudioSource.PlayClipAtPoint(this.ButtonClick, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
 			AudioSource.PlayClipAtPoint(this.CanopyDownSound, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
@@ -70,7 +70,7 @@ public class Mission : MonoBehaviour
 			}
 			// The 5-second delay lets the canopy animation play before loading begins.
 			this.Invoke("Load", 5f);
-			this.chk = true;
+			this.canopyLowered = true;
 		}
 	}
 	

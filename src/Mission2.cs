@@ -9,7 +9,7 @@ public class Mission2 : MonoBehaviour
 {
 	public Animator Canopy;
 	
-	private bool chk;
+	private bool canopyLowered;
 	
 	private AsyncOperation asyncvar;
 	
@@ -19,7 +19,7 @@ public class Mission2 : MonoBehaviour
 	
 	public AudioClip CanopyDownSound;
 	
-	private bool chk1;
+	private bool loadStarted;
 	
 	// Use this for initialization
 	private void Awake ()
@@ -30,7 +30,7 @@ public class Mission2 : MonoBehaviour
 			print(AdsManager.SharedObject().showBannerAtTop);
 			print(AdsManager.SharedObject().showBannerAtTop);
 		}
-		this.chk1 = false;
+		this.loadStarted = false;
 	}
 	
 	private void Start ()
@@ -60,18 +60,18 @@ public class Mission2 : MonoBehaviour
 	
 	public void Load ()
 	{
-		// chk1 prevents a second LoadLevelAsync if Load is invoked again.
-		if (!this.chk1)
+		// loadStarted prevents a second LoadLevelAsync if Load is invoked again.
+		if (!this.loadStarted)
 		{
 			this.asyncvar = Application.LoadLevelAsync(PlayerPrefs.GetString("level", string.Empty));
 			this.WaitForLoad();
-			this.chk1 = true;
+			this.loadStarted = true;
 		}
 	}
 	
 	public void canopyDown ()
 	{
-		if (!this.chk)
+		if (!this.canopyLowered)
 		{
 			AudioSource.PlayClipAtPoint(this.ButtonClick, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
 			AudioSource.PlayClipAtPoint(this.CanopyDownSound, Camera.main.transform.position, PlayerPrefs.GetFloat("sound"));
@@ -81,7 +81,7 @@ public class Mission2 : MonoBehaviour
 			}
 			// The 5-second delay gives the canopy animation time before the scene load starts.
 			this.Invoke("Load", 5f);
-			this.chk = true;
+			this.canopyLowered = true;
 		}
 	}
 	

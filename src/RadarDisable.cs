@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class RadarDisable : MonoBehaviour
 {
-	private RadarSystem rd;
+	private RadarSystem radar;
 	
 	// Use this for initialization
 	private void Start ()
 	{
 		if (GameObject.FindGameObjectWithTag("Player") != null)
 		{
-			this.rd = GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>();
+			this.radar = GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>();
 		}
 	}
 	
@@ -21,17 +21,17 @@ public class RadarDisable : MonoBehaviour
 	{
 		if (GameObject.FindGameObjectWithTag("Player") != null)
 		{
-			this.rd = GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>();
-			this.rd.enabled = false;
+			this.radar = GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>();
+			this.radar.enabled = false;
 		}
 	}
 	
 	private void OnDisable ()
 	{
-		// rd stays null if no Player was found, so there is nothing to restore.
-		if (this.rd != null)
+		// radar stays null if no Player was found, so there is nothing to restore.
+		if (this.radar != null)
 		{
-			this.rd.enabled = true;
+			this.radar.enabled = true;
 		}
 	}
 	
