@@ -17,11 +17,11 @@ public class MultiRole : MonoBehaviour
 	private void Start ()
 	{
 		TouchHandler.stimulateMouseTouches = true;
-		TouchHandler.SharedHandler().onTouchesBegin += new TouchHandler.TTouches(this.Begin4);
-		TouchHandler.SharedHandler().onTouchesEnded += new TouchHandler.TTouches(this.Ended4);
-		TouchHandler.SharedHandler().onTouchesCancelled += new TouchHandler.TTouches(this.Cancelled4);
-		TouchHandler.SharedHandler().onTouchesMoved += new TouchHandler.TTouches(this.Moved4);
-		TouchHandler.SharedHandler().onTouchesStationary += new TouchHandler.TTouches(this.Stationary4);
+		TouchHandler.SharedHandler().onTouchesBegin += this.TouchBegan;
+		TouchHandler.SharedHandler().onTouchesEnded += this.TouchEnded;
+		TouchHandler.SharedHandler().onTouchesCancelled += this.TouchCancelled;
+		TouchHandler.SharedHandler().onTouchesMoved += this.TouchMoved;
+		TouchHandler.SharedHandler().onTouchesStationary += this.TouchStationary;
 	}
 	
 	// Update is called once per frame
@@ -29,24 +29,24 @@ public class MultiRole : MonoBehaviour
 	{
 	}
 	
-	private void Begin4 (int fid, Vector2 pos)
+	private void TouchBegan (int fid, Vector2 pos)
 	{
 		// Mag resets on begin, end, cancel and stationary, so only an uninterrupted drag adds up.
 		this.Mag = Vector2.zero;
 		this.Previous = pos;
 	}
 	
-	private void Ended4 (int fid, Vector2 pos)
+	private void TouchEnded (int fid, Vector2 pos)
 	{
 		this.Mag = Vector2.zero;
 	}
 	
-	private void Cancelled4 (int fid, Vector2 pos)
+	private void TouchCancelled (int fid, Vector2 pos)
 	{
 		this.Mag = Vector2.zero;
 	}
 	
-	private void Moved4 (int fid, Vector2 pos)
+	private void TouchMoved (int fid, Vector2 pos)
 	{
 		if (Input.GetButton("Fire1"))
 		{
@@ -67,7 +67,7 @@ public class MultiRole : MonoBehaviour
 		}
 	}
 	
-	private void Stationary4 (int fid, Vector2 pos)
+	private void TouchStationary (int fid, Vector2 pos)
 	{
 		this.Mag = Vector2.zero;
 	}
@@ -76,11 +76,11 @@ public class MultiRole : MonoBehaviour
 	{
 		// Handlers are removed so the shared TouchHandler stops calling this component after it is
 		// destroyed.
-		TouchHandler.SharedHandler().onTouchesBegin -= new TouchHandler.TTouches(this.Begin4);
-		TouchHandler.SharedHandler().onTouchesEnded -= new TouchHandler.TTouches(this.Ended4);
-		TouchHandler.SharedHandler().onTouchesCancelled -= new TouchHandler.TTouches(this.Cancelled4);
-		TouchHandler.SharedHandler().onTouchesMoved -= new TouchHandler.TTouches(this.Moved4);
-		TouchHandler.SharedHandler().onTouchesStationary -= new TouchHandler.TTouches(this.Stationary4);
+		TouchHandler.SharedHandler().onTouchesBegin -= this.TouchBegan;
+		TouchHandler.SharedHandler().onTouchesEnded -= this.TouchEnded;
+		TouchHandler.SharedHandler().onTouchesCancelled -= this.TouchCancelled;
+		TouchHandler.SharedHandler().onTouchesMoved -= this.TouchMoved;
+		TouchHandler.SharedHandler().onTouchesStationary -= this.TouchStationary;
 	}
 	
 }
