@@ -36,8 +36,7 @@ public class MainMenuController : MonoBehaviour
 	// Use this for initialization
 	private void Awake ()
 	{
-		// -1 keeps the screen from sleeping while the menu is open.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		if (!PlayerPrefs.HasKey("sound"))
 		{
 			// Defaults are written only when the key is absent, so a saved choice is kept.

@@ -36,8 +36,7 @@ public class Mission : MonoBehaviour
 		{
 			// Bar width is twice the load progress; for example, progress 0.4 gives an x scale of
 			// 0.8.
-			double x = (double)this.asyncvar.progress * 2f;
-			this.bar.localScale = new Vector3((float)x, this.bar.localScale.y, this.bar.localScale.z);
+			this.bar.localScale = new Vector3(this.asyncvar.progress * 2f, this.bar.localScale.y, this.bar.localScale.z);
 		}
 	}
 	

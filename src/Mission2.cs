@@ -46,8 +46,7 @@ public class Mission2 : MonoBehaviour
 		if (this.asyncvar != null)
 		{
 			// Bar width is twice the load progress; progress 0.25 gives an x scale of 0.5.
-			double x = (double)this.asyncvar.progress * 2f;
-			this.bar.localScale = new Vector3((float)x, this.bar.localScale.y, this.bar.localScale.z);
+			this.bar.localScale = new Vector3(this.asyncvar.progress * 2f, this.bar.localScale.y, this.bar.localScale.z);
 		}
 	}
 	
