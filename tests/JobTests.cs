@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, in its order.</summary>
+/// <summary>One test for each thing the scenes let a player do, scene by scene.</summary>
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_MenuFirstStartSavesSettingsAndShowsBanner ()
+	public void MenuFirstStartSavesSettingsAndShowsBanner ()
 	{
 		Scene s = Play("JetMenu");
 		Assert.Equal(new[] { "True", "True", "False" }, new[] { "SoundOn", "MusicOn", "AdsRemoved" }.Select(k => PlayerPrefs.GetString(k)));
@@ -17,7 +17,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_SoundAndMusicButtonsSaveAndSwap ()
+	public void SoundAndMusicButtonsSaveAndSwap ()
 	{
 		Scene s = Play("JetMenu", "SoundOnBtn", "MusicOnBtn");
 		Assert.Equal("False", PlayerPrefs.GetString("SoundOn"));
@@ -36,7 +36,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_SettingsOpenAndCloseWithTheBanner ()
+	public void SettingsOpenAndCloseWithTheBanner ()
 	{
 		Scene s = Play("JetMenu", "SettingsBtn");
 		Shown(s, true, "settingPanel");
@@ -51,7 +51,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_EscapeTogglesQuitPanelAndQuitYesQuits ()
+	public void EscapeTogglesQuitPanelAndQuitYesQuits ()
 	{
 		Scene s = Play("JetMenu", "Escape");
 		Shown(s, true, "quitPanel");
@@ -67,7 +67,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_PlayLoadsTheLevelWithOneInterstitialARun ()
+	public void PlayLoadsTheLevelWithOneInterstitialARun ()
 	{
 		Scene s = Play("JetMenu", "PlayBtn");
 		Assert.Equal(new[] { "GameStore" }, Loads);
@@ -79,7 +79,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_LinksShareAndInfo ()
+	public void LinksShareAndInfo ()
 	{
 		Scene s = Play("JetMenu", "ShareBtn", "MoreAppsBtn", "FaceBookBtn", "InfoBtn");
 		Assert.Equal("Jet Air Strike: ", SocialNetworks.sharedText);
@@ -93,7 +93,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_StoreFirstStartSavesTheStockAndTurnsTheRotator ()
+	public void StoreFirstStartSavesTheStockAndTurnsTheRotator ()
 	{
 		PlayerPrefs.SetString("AdsRemoved", "False");
 		Ads.ShowBanner();
@@ -107,7 +107,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_TabsShowTheirListPanelButtonsPriceAndAngle ()
+	public void TabsShowTheirListPanelButtonsPriceAndAngle ()
 	{
 		Scene s = Play("JetStore");
 		string[] lists = { "AllJets", "AllGuidedMissiles", "AllMissiles", "AllCoins", "jetsPanel", "guidedMissilesPanel", "missilesPanel", "coinsPanel" };
@@ -128,7 +128,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_ArrowsStepThroughTheItems ()
+	public void ArrowsStepThroughTheItems ()
 	{
 		Scene s = Play("JetStore", "UpwardSelectionBtn");
 		Shown(s, true, "Jet1", "SelectBtn");
@@ -141,7 +141,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_BuyingPacksTakesTheCoins ()
+	public void BuyingPacksTakesTheCoins ()
 	{
 		PlayerPrefs.SetInt("TotalCash", 1000);
 		Scene s = Play("JetStore", "MissilesSelected", "BuyWithCoins", "GuidedMissilesSelected", "UpwardSelectionBtn", "BuyWithCoins");
@@ -161,7 +161,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_SelectionDoneEquipsTheShownJet ()
+	public void SelectionDoneEquipsTheShownJet ()
 	{
 		Scene s = Play("JetStore", "UpwardSelectionBtn", "UpwardSelectionBtn", "SelectionDone");
 		Assert.Equal(2, PlayerPrefs.GetInt("JetSelected"));
@@ -170,7 +170,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_NextLoadsTheMapAndEscapeTheMainMenu ()
+	public void NextLoadsTheMapAndEscapeTheMainMenu ()
 	{
 		Scene s = Play("JetStore", "NextBtn", "Escape");
 		Assert.Equal(new[] { "LevelMap", "JetAirMainMenu" }, Loads);
@@ -179,7 +179,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_MissionButtonOpensThePanelAndPlayLoadsItsLevel ()
+	public void MissionButtonOpensThePanelAndPlayLoadsItsLevel ()
 	{
 		Scene s = Play("LevelMap", "MissionBtnClicked:Level3");
 		Shown(s, true, "MissionPanel", "mapUpperLayer");
@@ -192,7 +192,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_LevelsOpenUpToTheUnlockedOneWithStars ()
+	public void LevelsOpenUpToTheUnlockedOneWithStars ()
 	{
 		PlayerPrefs.SetInt("UnLockedLevel", 3);
 		PlayerPrefs.SetFloat("star1", 0.5f);
@@ -214,7 +214,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_VolumeBarsSaveAndApplyTheirSteps ()
+	public void VolumeBarsSaveAndApplyTheirSteps ()
 	{
 		Scene s = Play("MainMenu");
 		Assert.Equal(0.6f, PlayerPrefs.GetFloat("sound"));
@@ -231,7 +231,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_MenusSwitchAndClicksSoundAtTheSavedVolume ()
+	public void MenusSwitchAndClicksSoundAtTheSavedVolume ()
 	{
 		Scene s = Play("MainMenu", "settings");
 		Shown(s, true, "Setting");
@@ -254,7 +254,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_PlayLoadsTheStoreWithOneInterstitialARunAndLinksOpen ()
+	public void PlayLoadsTheStoreWithOneInterstitialARunAndLinksOpen ()
 	{
 		Play("MainMenu", "play", "more", "Rate", "share");
 		Assert.Equal(new[] { "store" }, Loads);
@@ -266,7 +266,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_LoadLevelSavesTheLevelAndLoadsTheCockpit ()
+	public void LoadLevelSavesTheLevelAndLoadsTheCockpit ()
 	{
 		Play("Mission", "LoadLevel:Level2");
 		Assert.Equal("Level2", PlayerPrefs.GetString("level"));
@@ -274,7 +274,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_CanopyDownLoadsTheSavedLevelFiveSecondsLater ()
+	public void CanopyDownLoadsTheSavedLevelFiveSecondsLater ()
 	{
 		PlayerPrefs.SetString("level", "Level4");
 		Scene s = Play("Mission", "canopyDown", "wait:4.9");
@@ -288,14 +288,14 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_DragsPrintTheirSwipe ()
+	public void DragsPrintTheirSwipe ()
 	{
 		Play("Flight", "drag:400,420,435", "drag:500,480,465");
 		Assert.Equal("right\nleft\n", printed.ToString().Replace("\r", ""));
 	}
 
 	[Fact]
-	public void Job21_RadarBlockerSwitchesThePlayersRadar ()
+	public void RadarBlockerSwitchesThePlayersRadar ()
 	{
 		Scene s = Play("Flight", "on:RadarBlocker");
 		Assert.False(Get<RadarSystem>(s, "Player").enabled);
